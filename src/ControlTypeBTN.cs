@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ControlTypeBTN : MonoBehaviour {
+
+   public int _id;
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Бур на пятидесятой машинке
+/// </summary>
+public class Drill : MonoBehaviour {
+    public GameObject _parent;
+    public ParticleSystem sparks;
+
+    private GameObject currentTarget;
+    private float damage = 5f;
+
+    private void OnEnable() {
+        damage = _parent.GetComponent<CarCharacteristics>().activeDamage;
+        DisableGunEffect();
+    }
+
+    private void OnTriggerEnter(Collider collision) {
+
+    }
+
+    private void Update() {
+        if (!ShotBTN.isPress) {
+            DisableGunEffect();
+        }
+    }
+
+
+    private void OnTriggerStay(Collider collision) {
+        if (collision.transform.tag == "enemie") {
+            currentTarget = collision.transform.gameObject;
+            if (collision.transform.GetComponent<FindParent>() != null) {
+                collision.transform.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(damage, Main3D.Instance.playerCar);
+                EnableGunEffect();
+            }
+        }
+    }
+
+
+    private void OnTriggerExit(Collider collision) {
+        DisableGunEffect();
+    }
+
+    private void EnableGunEffect() {
+        var emission = sparks.emission;
+        emission.enabled = true;
+    }
+
+    public void DisableGunEffect() {
+        var emission = sparks.emission;
+        emission.enabled = false;
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class RocketBullet : BulletMain {
+    private void OnEnable()
+    {
+    }
+   
+
+}

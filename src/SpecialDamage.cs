@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpecialDamage : MonoBehaviour {
+
+   public float specialDamage;
+}

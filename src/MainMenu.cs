@@ -100,7 +100,13 @@ public class MainMenu : MonoBehaviour
     }
     void CreateWeaponScroll()
     {
-
+        for (int i = 0; i < Characteristics.priceWeapon.Count; i++)
+        {
+            GameObject item = Instantiate(weaponScrollItemPrfab);
+            item.transform.SetParent(_weaponScrollGrid.transform);
+            item.transform.localScale = Vector3.one;
+            item.GetComponent<WeaponItem>()._numberWeapon = i;
+        }
     }
     public void NextCar()
     {

@@ -24,14 +24,19 @@ public class RotateCar : MonoBehaviour
     {
         if (isPress)
         {
-            m_StartingPosition = Input.mousePosition;
-            m_IsAutomaticallySpinning = false;
-            m_StartingYRotation = cam.transform.rotation.eulerAngles.y;
+            BeginDrag();
         }
         else
         {
             EndDrag(m_StartingPosition.x, Input.mousePosition.x);
         }
+    }
+
+    public void BeginDrag()
+    {
+        m_StartingPosition = Input.mousePosition;
+        m_IsAutomaticallySpinning = false;
+        m_StartingYRotation = cam.transform.rotation.eulerAngles.y;
     }
 
     //Установить вращение
@@ -40,7 +45,7 @@ public class RotateCar : MonoBehaviour
         cam.transform.rotation = Quaternion.Euler(new Vector3(cam.transform.rotation.eulerAngles.x, y, cam.transform.rotation.eulerAngles.z));
     }
 
-    private void EndDrag(float _startMouseX, float _currentMouseX)
+    public void EndDrag(float _startMouseX, float _currentMouseX)
     {
         m_IsAutomaticallySpinning = true;
         m_YRotationDirection = Mathf.Sign(_currentMouseX - _startMouseX);

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 public class TankDragPreview : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     private Vector2 m_StartingPosition;
-    public TankRotator tankRotator;
+    public RotateCar tankRotator;
 
     public void OnBeginDrag(PointerEventData eventData)
     {

@@ -31,7 +31,7 @@ public class Timer : MonoBehaviour {
 
    void Update() {
       if (timerValue > 0) {
-         System.TimeSpan totalTime = new System.TimeSpan(stopwatchP.ElapsedTicks);
+         System.TimeSpan totalTime = stopwatchP.Elapsed;
          oldTime = (int)totalTime.Seconds;
          if (oldTime != currentTime) {
             timerValue = timerValue - 1.0f;

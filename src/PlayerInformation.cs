@@ -1,0 +1,7 @@
+public class PlayerInformation
+{
+    [System.Serializable]
+    public class playerLists
+    {
+    }
+}

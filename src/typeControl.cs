@@ -1,0 +1,8 @@
+public enum typeControl {
+   joisticLeft,
+   joisticRight,
+   buttonsAutoShot,
+   buttonsSimple,
+   buttonAutogas,
+   joysticStatic
+}

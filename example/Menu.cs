@@ -156,7 +156,7 @@ namespace Example
             GameObject w = shop.gameObject;
             shop.mainLabel = Label(w, "MainLabel", "", 0, 300);
             shop.shopLabel = Label(w, "ShopLabel", "", 0, 250);
-            shop.discriptionLabel = Label(w, "DiscriptionLabel", "", 0, 200);
+            shop.discriptionLabel = Label(w, "DiscriptionLabel", "Special offers", 0, 200);
             shop.noadsLabel = Label(w, "NoadsLabel", "", -400, 100);
             shop.weaponLabel = Label(w, "WeaponLabel", "", -200, 100);
             shop.fullGameLabel = Label(w, "FullGameLabel", "", 0, 100);

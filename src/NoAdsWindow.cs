@@ -30,6 +30,7 @@ public class NoAdsWindow : PopupBase
         disc2Label.text = Words.GetWords("newtracks");
         disc3Label.text = Words.GetWords("allWeapon");
         noadsOfferText.text = Words.GetWords("noadsOfferStart") + Characteristics.bonusMoneyOnRemoveAds + Words.GetWords("noadsOfferEnd");
+        StartCoroutine(AnimationColor());
     }
 
     public void ClickBuy()

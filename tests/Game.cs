@@ -1,6 +1,8 @@
 // Starts the game as the host does (example/'s scenes and commands, unpaced) on fresh PlayerPrefs.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,7 +38,46 @@ public abstract class Game : IDisposable
 
     protected static string Text(string path) => Find(path).GetComponent<Text>().text;
 
+    protected static float Alpha(string path) => Find(path).GetComponent<CanvasGroup>().alpha;
+
     protected static int Money => PlayerPrefs.GetInt("money");
+
+    protected static AudioClip Clip(string source) => Find("AudioController/" + source).GetComponent<AudioSource>().clip;
+
+    // ---- the race ----
+
+    protected void StartRace(int level = 0) => Do("click Canvas/MainPanel/Garage/PlayBTN", "click Canvas/LevelChange/Level" + level);
+
+    protected static GameObject Player => Main3D.Instance.playerCar;
+
+    protected static List<GameObject> Bots => Main3D.Instance.carsOnTrack.Where(c => c != null && c != Player).ToList();
+
+    protected static T Of<T>(GameObject car) => car.GetComponent<T>();
+
+    protected static void Park(GameObject car, Vector3 position, float yaw = 0)
+    {
+        Of<RCC_CarControllerV3>(car).speed = 0;
+        Of<Rigidbody>(car).velocity = Vector3.zero;
+        car.transform.position = position;
+        car.transform.rotation = Quaternion.Euler(0, yaw, 0);
+    }
+
+    // The player at the origin facing +z with its engine on; one bot still at z, its guns off; the rest far away.
+    protected static GameObject Duel(float z)
+    {
+        foreach (GameObject bot in Bots)
+        {
+            Of<RCC_CarControllerV3>(bot).KillEngine();
+            Of<RCC_AICarController>(bot).enabled = false;
+            Of<CarCharacteristics>(bot).DisableWeaponOnBot();
+            Park(bot, new Vector3(200, 0, 200 + 10 * Bots.IndexOf(bot)));
+        }
+        Park(Player, Vector3.zero);
+        Park(Bots[0], new Vector3(0, 0, z));
+        return Bots[0];
+    }
+
+    protected static float Armor(GameObject car) => Of<CarCharacteristics>(car).armor;
 
     public void Dispose()
     {

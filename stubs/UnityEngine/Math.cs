@@ -17,7 +17,7 @@ namespace UnityEngine
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => ((Vector3)this).ToString();
     }
 
     public struct Vector3
@@ -54,7 +54,8 @@ namespace UnityEngine
             if (d < 1e-10f) return 0;
             return (float)(Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg);
         }
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
+        public override string ToString() => "(" + F(x) + ", " + F(y) + ", " + F(z) + ")";
+        static string F(float v) => (Math.Abs(v) < 0.005f ? 0 : v).ToString("0.##");
     }
 
     public struct Quaternion

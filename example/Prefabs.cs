@@ -150,7 +150,6 @@ namespace Example
         static void Car(string name, bool bot, int special)
         {
             GameObject go = Prefab(name, typeof(Rigidbody), typeof(CarCharacteristics), typeof(Health), typeof(RCC_CarControllerV3));
-            go.tag = bot ? "enemie" : "Player";
             var rb = go.GetComponent<Rigidbody>();
             rb.mass = 1000;
             rb.drag = 2;
@@ -166,7 +165,7 @@ namespace Example
             Child(go, "Wheel Models");
             Child(go, "Wheel Colliders");
             GameObject body = Child(go, "Collider");
-            body.tag = go.tag;
+            body.tag = bot ? "enemie" : "Player";
             Box<BoxCollider>(body, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.4f), false);
             body.AddComponent<FindParent>()._parent = go;
             car.redSphere = Child(go, "RedSphere", 0, 3, 0);

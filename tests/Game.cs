@@ -46,6 +46,19 @@ public abstract class Game : IDisposable
 
     // ---- the race ----
 
+    // A race in level 1 with this car and weapon open and chosen, engines started.
+    protected void Race(int car, int weapon)
+    {
+        Launch();
+        PlayerPrefs.SetInt("lockCar" + car, 0);
+        PlayerPrefs.SetInt("currentCar", car);
+        PlayerPrefs.SetInt("lockWeapon" + weapon, 0);
+        PlayerPrefs.SetInt("activeWeapon", weapon);
+        Launch();
+        StartRace();
+        Wait(1);
+    }
+
     protected void StartRace(int level = 0) => Do("click Canvas/MainPanel/Garage/PlayBTN", "click Canvas/LevelChange/Level" + level);
 
     protected static GameObject Player => Main3D.Instance.playerCar;
@@ -65,6 +78,8 @@ public abstract class Game : IDisposable
     // The player at the origin facing +z with its engine on; one bot still at z, its guns off; the rest far away.
     protected static GameObject Duel(float z)
     {
+        foreach (GameObject shot in Weapon.Instance.BarObject) shot.SetActive(false);
+        foreach (RocketBullet rocket in UnityEngine.Object.FindObjectsOfType<RocketBullet>()) UnityEngine.Object.Destroy(rocket.gameObject);
         foreach (GameObject bot in Bots)
         {
             Of<RCC_CarControllerV3>(bot).KillEngine();
@@ -75,6 +90,14 @@ public abstract class Game : IDisposable
         Park(Player, Vector3.zero);
         Park(Bots[0], new Vector3(0, 0, z));
         return Bots[0];
+    }
+
+    // The player alone at the origin: every bot far away.
+    protected static GameObject Alone()
+    {
+        GameObject bot = Duel(0);
+        Park(bot, new Vector3(-200, 0, -200));
+        return bot;
     }
 
     protected static float Armor(GameObject car) => Of<CarCharacteristics>(car).armor;

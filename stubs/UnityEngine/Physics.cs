@@ -79,13 +79,13 @@ namespace UnityEngine
         }
     }
 
+    // The other collider: its own object and transform.
     public class Collision
     {
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody => collider.attachedRigidbody;
-        // The attached Rigidbody's object where there is one, as in Unity.
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
-        public GameObject gameObject => transform.gameObject;
+        public Transform transform => collider.transform;
+        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit

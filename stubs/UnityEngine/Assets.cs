@@ -99,11 +99,7 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { m_Name = name; }
-    }
+    public class Font : Object { }
 
     public class Canvas : Behaviour { }
 

@@ -100,7 +100,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     // Kept in a JSON file: PLAYER_PREFS names it, else playerprefs.json in the working folder.
@@ -134,7 +133,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Data.ints[key] = value; s_Dirty = true; }
         public static void SetFloat(string key, float value) { Data.floats[key] = value; s_Dirty = true; }
         public static void SetString(string key, string value) { Data.strings[key] = value; s_Dirty = true; }
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
 
         public static void DeleteAll()
         {

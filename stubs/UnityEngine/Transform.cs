@@ -65,7 +65,6 @@ namespace UnityEngine
             Vector3 d = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition)

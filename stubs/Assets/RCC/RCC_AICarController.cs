@@ -1,4 +1,5 @@
-// Stand-in for RCC's AI driver: while it chases, it steers its car toward targetChase at full throttle.
+// Stand-in for RCC's AI driver: while it chases, it steers its car toward targetChase, easing off as
+// it comes near and stopping a few metres away.
 using UnityEngine;
 
 public class RCC_AICarController : MonoBehaviour
@@ -20,7 +21,8 @@ public class RCC_AICarController : MonoBehaviour
         steerInput = throttleInput = 0;
         if (_AIType != AIType.ChasePlayer || targetChase == null) return;
         Vector3 local = transform.InverseTransformPoint(targetChase.position);
-        steerInput = Mathf.Clamp(Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg / 30, -1, 1);
-        throttleInput = local.magnitude > 6 ? 1 : 0.3f;
+        float angle = Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg;
+        steerInput = Mathf.Clamp(angle / 30, -1, 1);
+        throttleInput = local.magnitude < 8 ? 0 : Mathf.Clamp01(local.magnitude / 40) * (Mathf.Abs(angle) > 90 ? 0.4f : 1);
     }
 }

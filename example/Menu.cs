@@ -72,6 +72,7 @@ namespace Example
             GameObject car = Node(panel, "Garage");
             menu.nameCarLabel = Label(car, "CarName", "", 0, 250);
             menu.lockIcon = Img(car, "LockIcon", "lock", 0, 0).gameObject;
+            Label(menu.lockIcon, "Label", "Locked");
             Tap(Btn(car, "PrevCarBTN", -300, 0, menu.PrevCar));
             Tap(Btn(car, "NextCarBTN", 300, 0, menu.NextCar));
             Button buy = Btn(car, "BuyCarBTN", 0, -200, menu.OpenConfirmWindow);
@@ -222,6 +223,7 @@ namespace Example
                 Tap(level);
                 Label(level.gameObject, "Name", "Level " + (i + 1) + ": " + levels[i].changeLocation);
                 window.lockIcons.Add(Img(level.gameObject, "Lock", "lock").gameObject);
+                Label(window.lockIcons[i], "Label", "Locked");
             }
             Tap(Btn(w, "BackBTN", -500, 300, window.ClosePopup, main.OpenPopup));
             Tap(Btn(w, "InfoBTN", 500, 300, info.OpenPopup));

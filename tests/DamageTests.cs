@@ -45,7 +45,8 @@ public class DamageTests : Game
     public void ThePlayerComesBackThreeSecondsAfterBeingDestroyed()
     {
         Race(0, 0);
-        Of<Health>(Player).TakeDamage(100000, Bots[0]);
+        GameObject bot = Alone();
+        Of<Health>(Player).TakeDamage(100000, bot);
         Assert.True(Of<Health>(Player).isDestroy);
         Assert.Equal(1, Dashboard.Instance.deathPlayerCount);
         Assert.False(Of<RCC_CarControllerV3>(Player).engineRunning);

@@ -24,6 +24,7 @@ public abstract class Game : IDisposable
     protected void Launch()
     {
         PlayerPrefs.Save();
+        UnityEngine.Random.InitState(7);
         host.Start();
     }
 

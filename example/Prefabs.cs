@@ -182,7 +182,7 @@ namespace Example
             car.firegun = fire.gameObject;
             var saw = Gun<Saw>(car, "Saw", null, 0, 0, 1.5f);
             saw.saw = Blade(saw, "Blade");
-            Cutter<SawSpecial>(saw.saw, go);
+            Cutter(saw.saw, go);
             car.Saw = saw.gameObject;
             var machinegun = Gun<Machinegun>(car, "Machinegun", "Bullet", 0.05f, 150, 5);
             machinegun.muzzle = Child(machinegun.gameObject, "Barrel");
@@ -211,13 +211,12 @@ namespace Example
             car.specialWeapon = Special(car, special);
         }
 
-        static T Cutter<T>(GameObject blade, GameObject car) where T : MonoBehaviour
+        // A blade that cuts while it touches a car: SawSpecial, as the hand saws are made.
+        static void Cutter(GameObject blade, GameObject car)
         {
-            var cutter = blade.AddComponent<T>();
-            var sparks = Particles(blade, "Sparks");
-            if (cutter is SawSpecial saw) { saw._parent = car; saw.sparks = sparks; }
-            if (cutter is Drill drill) { drill._parent = car; drill.sparks = sparks; }
-            return cutter;
+            var saw = blade.AddComponent<SawSpecial>();
+            saw._parent = car;
+            saw.sparks = Particles(blade, "Sparks");
         }
 
         // Weapon 10: the car's own special, one kind per car.
@@ -240,7 +239,9 @@ namespace Example
                 case 2:
                     var s3 = Gun<SpecialCar3>(car, "Special", null, 0, 0, 0);
                     s3.drill = Blade(s3, "Drill");
-                    Cutter<Drill>(s3.drill, car.gameObject);
+                    var drill = s3.drill.AddComponent<Drill>();
+                    drill._parent = car.gameObject;
+                    drill.sparks = Particles(s3.drill, "Sparks");
                     gun = s3;
                     break;
                 case 3:
@@ -251,8 +252,8 @@ namespace Example
                     s4.sawLeft.transform.SetParent(s4.sawRootLeft.transform, false);
                     s4.sawRight = Blade(s4, "SawRight");
                     s4.sawRight.transform.SetParent(s4.sawRootRight.transform, false);
-                    Cutter<SawSpecial>(s4.sawLeft, car.gameObject);
-                    Cutter<SawSpecial>(s4.sawRight, car.gameObject);
+                    Cutter(s4.sawLeft, car.gameObject);
+                    Cutter(s4.sawRight, car.gameObject);
                     gun = s4;
                     break;
                 case 4:

@@ -59,58 +59,60 @@ namespace Example
         {
             string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return;
-            if (w[0] == "screen") { PrintScreen(); return; }
-            if (w[0] == "wait" && w.Length == 2 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
-            {
-                Engine.Run(seconds, m_Paced);
-                if (Engine.Loading) Settle();
-                return;
-            }
-            if (w[0] == "key" && w.Length == 3 && Enum.TryParse(w[1], true, out KeyCode key) && (w[2] == "down" || w[2] == "up"))
-            {
-                Input.SetKey(key, w[2] == "down");
-                Settle();
-                return;
-            }
-            GameObject go = w.Length > 1 ? Find(w[1]) : null;
-            if (w.Length > 1 && go == null && w[0] != "drag")
-            {
-                Console.WriteLine("no object " + w[1]);
-                return;
-            }
+            string rest = w.Length > 2 ? w[2] : "";
+            GameObject go;
             switch (w[0])
             {
-                case "show":
-                    Show(w[1], go);
+                case "screen" when w.Length == 1:
+                    PrintScreen();
                     return;
-                case "type":
-                    if (go.GetComponent<InputField>() == null) { Console.WriteLine(w[1] + " has no InputField"); return; }
-                    go.GetComponent<InputField>().text = w.Length > 2 ? w[2] : "";
+                case "wait" when w.Length == 2 && Number(w[1], out float seconds):
+                    Engine.Run(seconds, m_Paced);
+                    if (Engine.Loading) Settle();
+                    return;
+                case "key" when w.Length == 3 && Enum.TryParse(w[1], true, out KeyCode key) && (rest == "down" || rest == "up"):
+                    Input.SetKey(key, rest == "down");
                     Settle();
                     return;
-                case "click":
-                case "press":
-                case "release":
-                    if (!Reachable(go)) { Console.WriteLine(w[1] + " can't be touched now"); return; }
+                case "show" when w.Length == 2:
+                    if (Found(w[1], out go)) Show(w[1], go);
+                    return;
+                case "type" when w.Length >= 2:
+                    if (!Found(w[1], out go)) return;
+                    if (go.GetComponent<InputField>() == null) Console.WriteLine(w[1] + " has no InputField");
+                    else go.GetComponent<InputField>().text = rest;
+                    Settle();
+                    return;
+                case "click" when w.Length == 2:
+                case "press" when w.Length == 2:
+                case "release" when w.Length == 2:
+                    if (!Touchable(w[1], out go)) return;
                     if (w[0] != "release") Down(go, go.transform.position);
                     if (w[0] != "press") Up(go, go.transform.position);
                     if (w[0] == "click") Click(go);
                     Settle();
                     return;
-                case "drag":
-                    string[] d = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (d.Length == 4 && float.TryParse(d[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
-                        && float.TryParse(d[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
-                    {
-                        go = Find(d[1]);
-                        if (go == null) Console.WriteLine("no object " + d[1]);
-                        else if (!Reachable(go)) Console.WriteLine(d[1] + " can't be touched now");
-                        else Drag(go, new Vector2(dx, dy));
-                        return;
-                    }
-                    break;
+                case "drag" when w.Length == 3 && rest.Split(' ') is string[] by && by.Length == 2 && Number(by[0], out float dx) && Number(by[1], out float dy):
+                    if (Touchable(w[1], out go)) Drag(go, new Vector2(dx, dy));
+                    return;
             }
             Console.WriteLine("unknown command: " + line.Trim());
+        }
+
+        static bool Number(string s, out float value) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
+        static bool Found(string path, out GameObject go)
+        {
+            go = Find(path);
+            if (go == null) Console.WriteLine("no object " + path);
+            return go != null;
+        }
+
+        static bool Touchable(string path, out GameObject go)
+        {
+            if (!Found(path, out go)) return false;
+            if (!Reachable(go)) Console.WriteLine(path + " can't be touched now");
+            return Reachable(go);
         }
 
         // ---- paths: names from a root; the second of two siblings with one name is Name#1 ----

@@ -1,6 +1,8 @@
 // The MainMenu scene: the garage (cars, upgrades, weapons), the shop and the other windows.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using static Example.Build;
 
@@ -9,6 +11,7 @@ namespace Example
     static class Menu
     {
         static readonly string[] Stats = { "Speed", "Armor", "Handling", "Damage" };
+        static readonly string[] Products = { "money500", "money1000", "fullpack", "allweapons", "noads" };
 
         public static void Build()
         {
@@ -63,7 +66,6 @@ namespace Example
             Tap(Btn(panel, "LeaderboardBTN", 380, 320, ui.m_LeaderboardWindow.OpenPopup));
             Btn(panel, "DailyBTN", 460, 320, ui.m_DailyWindow.OpenPopup).gameObject.AddComponent<SoundChecker>().type = SoundChecker.soundsType.daily;
             Tap(Btn(panel, "NoAdsBTN", 540, 320, ui.m_NoAdsWindow.OpenNoAdsWindow));
-            Btn(panel, "DeleteAdsBTN", 600, 320).gameObject.AddComponent<DeleteAdsTest>();
             Button shop = Btn(panel, "ShopBTN", 540, 240, ui.m_ShopWindow.OpenPopup);
             Tap(shop);
             shop.gameObject.AddComponent<AnimationShopBtn>().shine = Img(shop.gameObject, "Shine").gameObject;
@@ -137,11 +139,21 @@ namespace Example
 
         static void Tap(Button button) => button.gameObject.AddComponent<SoundChecker>().type = SoundChecker.soundsType.tap;
 
+        // An in-app button: a tap asks the store, whose answer calls complete or failed.
+        static void Store(Button button, int product, UnityAction complete, UnityAction failed)
+        {
+            var store = button.gameObject.AddComponent<IAPButton>();
+            store.productId = Products[product];
+            store.onPurchaseComplete.AddPersistentListener(complete);
+            store.onPurchaseFailed.AddPersistentListener(failed);
+            button.onClick.AddPersistentListener(store.Purchase);
+        }
+
         static Button Item(GameObject parent, string name, float x, float y, int id, bool consumable)
         {
             var item = Btn(parent, name, x, y).gameObject.AddComponent<shopItem>();
             item._id = id;
-            item.GetComponent<Button>().onClick.AddPersistentListener(item.ClickBuy);
+            Store(item.GetComponent<Button>(), id, item.SuccessInapp, item.FailInapp);
             item.priceLabel = Label(item.gameObject, "Price", "$" + (id + 1) + ".99", 0, -40);
             if (consumable) item.moneyInapp = Label(item.gameObject, "Money");
             else
@@ -193,7 +205,9 @@ namespace Example
             window.disc2Label = Label(w, "Disc2Label", "", 0, 70);
             window.disc3Label = Label(w, "Disc3Label", "", 0, 40);
             window.image = Img(w, "Image").gameObject;
-            Tap(Btn(w, "BuyBTN", -100, -150, window.ClickBuy));
+            Button buy = Btn(w, "BuyBTN", -100, -150);
+            Tap(buy);
+            Store(buy, 4, window.ClickBuy, window.FailInapp);
             window.cancelLabel = Label(Btn(w, "CancelBTN", 100, -150, window.CloseNoAdsWindow).gameObject, "Label", "Later");
         }
 

@@ -106,6 +106,7 @@ public abstract class Game : IDisposable
     public void Dispose()
     {
         Engine.Reset();
+        UnityEngine.Purchasing.IAPButton.paid = false;
         File.Delete(m_Prefs);
     }
 }

@@ -1,5 +1,6 @@
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -39,9 +40,22 @@ public class ShopTests : Game
     }
 
     [Fact]
+    public void TheStoreRefusesAPackAndAnInterstitialShowsInstead()
+    {
+        Launch();
+        Wait(91);
+        Do("click Canvas/MainPanel/ShopBTN", "click Canvas/ShopPopup/Money500", "click Canvas/ShopPopup/NoAds");
+        Assert.Equal(200, Money);
+        Assert.False(GoogleMobileAdsDemoScript.Instance.canShowBanner);
+        Assert.False(Find("Canvas/ShopPopup/NoAds/Bought").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("disableAds"));
+    }
+
+    [Fact]
     public void ShopPacksPayMoneyAndTheBoughtOnesShowIt()
     {
         Launch();
+        IAPButton.paid = true;
         Do("click Canvas/MainPanel/ShopBTN", "click Canvas/ShopPopup/Money500", "click Canvas/ShopPopup/Money1000");
         Assert.Equal(1700, Money);
         Assert.Equal("1 700", Text("Canvas/MainPanel/MoneyLabel").Trim());
@@ -61,7 +75,8 @@ public class ShopTests : Game
     public void TheFullPackOpensEveryCarAndWeaponWithoutTheNoAdsBonus()
     {
         Launch();
-        Do("click Canvas/MainPanel/DeleteAdsBTN");
+        IAPButton.paid = true;
+        Do("click Canvas/MainPanel/ShopBTN", "click Canvas/ShopPopup/FullPack");
         Assert.Equal(200, Money);
         Assert.Equal(1, PlayerPrefs.GetInt("disableAds"));
         foreach (CarInMenu car in MainMenu.Instance.cars) Assert.False(car.isLock);
@@ -105,19 +120,11 @@ public class ShopTests : Game
     }
 
     [Fact]
-    public void AFailedPurchaseShowsAnInterstitialWhenOneIsDue()
-    {
-        Launch();
-        Wait(91);
-        Find("Canvas/ShopPopup/Money500").GetComponent<shopItem>().FailInapp();
-        Assert.False(GoogleMobileAdsDemoScript.Instance.canShowBanner);
-    }
-
-    [Fact]
     public void BuyingNoAdsEndsTheAdsAndALaterStartRequestsNone()
     {
         Launch();
         BannerView banner = GoogleMobileAdsDemoScript.Instance.bannerView;
+        IAPButton.paid = true;
         Do("click Canvas/MainPanel/ShopBTN", "click Canvas/ShopPopup/NoAds");
         Assert.False(banner.IsLoaded());
         Assert.False(GoogleMobileAdsDemoScript.Instance.interstitial.IsLoaded());

@@ -168,6 +168,7 @@ namespace Example
             body.tag = bot ? "enemie" : "Player";
             Box<BoxCollider>(body, new Vector3(0, 0.75f, 0), new Vector3(2, 1.5f, 4.4f), false);
             body.AddComponent<FindParent>()._parent = go;
+            body.AddComponent<MeshRenderer>();
             car.redSphere = Child(go, "RedSphere", 0, 3, 0);
             car.redSphere.SetActive(false);
             car.spark = A<GameObject>("Spark");

@@ -52,6 +52,8 @@ namespace Example
             cam2D.orthographic = true;
             cam2D.orthographicSize = Screen.height / 2;
             cam2D.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, -10);
+            // Neither draws the cars: they draw the UI layer.
+            minimap.cullingMask = cam2D.cullingMask = 1 << 5;
 
             GameObject canvas = Canvas();
             var dashboard = canvas.AddComponent<Dashboard>();

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class DamageTests : Game
@@ -9,6 +10,12 @@ public class DamageTests : Game
     {
         Race(0, 0);
         GameObject bot = Duel(15);
+        Wait(0.1f);
+        Assert.Equal(0.8f, Of<Health>(bot).currentSlider.GetComponent<Image>().color.a, 3);
+        Park(bot, new Vector3(0, 0, -15));
+        Wait(0.1f);
+        Assert.Equal(0, Of<Health>(bot).currentSlider.GetComponent<Image>().color.a);
+        Park(bot, new Vector3(0, 0, 15));
         Of<CarCharacteristics>(bot).armor = 10;
         Do("key T down");
         Wait(0.5f);

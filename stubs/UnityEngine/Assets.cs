@@ -1,6 +1,6 @@
 // Stand-in for Unity's camera, audio, particle, renderer and asset types: Camera, AudioSource,
-// AudioClip, AudioMixer, AudioMixerGroup, ParticleSystem, MeshRenderer, Material, Sprite, Font,
-// Canvas and LayerMask. Nothing is drawn or heard; they keep the state the scripts read.
+// AudioClip, AudioMixer, AudioMixerGroup, ParticleSystem, Renderer, MeshRenderer, Material, Sprite,
+// Font, Canvas and LayerMask. Nothing is drawn or heard; they keep the state the scripts read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,8 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5;
         public float fieldOfView = 60;
+        // The layers it draws: all of them unless the scene says otherwise.
+        public int cullingMask = -1;
 
         static float Aspect => Screen.width / (float)Screen.height;
 
@@ -41,6 +43,14 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) =>
             ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+
+        // It draws the renderer's layer and sees its position: in front of it and inside the viewport.
+        internal bool Sees(Renderer renderer)
+        {
+            if ((cullingMask & (1 << renderer.gameObject.layer)) == 0) return false;
+            Vector3 v = WorldToViewportPoint(renderer.transform.position);
+            return v.z > 0 && v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1;
+        }
     }
 
     public class AudioClip : Object
@@ -92,10 +102,13 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public class MeshRenderer : Component
+    public class Renderer : Component
     {
+        public bool enabled = true;
         public Material material;
     }
+
+    public class MeshRenderer : Renderer { }
 
     public class Sprite : Object { }
 

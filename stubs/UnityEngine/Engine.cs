@@ -1,6 +1,7 @@
 // Not part of Unity: the engine stand-in's own runtime, which the host (example/) drives. It keeps
 // the live objects, wakes scripts (Awake, OnEnable, Start), runs frames (FixedUpdate, physics,
-// Update, coroutines, LateUpdate), copies objects for Instantiate, destroys them and swaps scenes.
+// Update, coroutines, LateUpdate, visibility), copies objects for Instantiate, destroys them and
+// swaps scenes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
         static List<GameObject> s_Pending;
+        static HashSet<Renderer> s_Seen = new HashSet<Renderer>();
         static bool s_AssetMode;
         internal static string s_ActiveScene = "";
         internal static string s_SceneToLoad;
@@ -80,6 +82,7 @@ namespace UnityEngine
             RunInvokes();
             RunStarts();
             Each("LateUpdate");
+            Cull();
             EndOfFrame();
         }
 
@@ -106,6 +109,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
+            s_Seen.Clear();
             s_SceneToLoad = null;
             s_Async = null;
             s_ActiveScene = "";
@@ -265,6 +269,26 @@ namespace UnityEngine
         {
             string[] stack = (e.StackTrace ?? "").Split('\n');
             Console.WriteLine(e.GetType().Name + ": " + e.Message + (stack.Length > 0 ? " " + stack[0].Trim() : ""));
+        }
+
+        // OnBecameVisible and OnBecameInvisible: an enabled renderer comes into or goes out of the view of a camera that draws it.
+        static void Cull()
+        {
+            var cameras = new List<Camera>();
+            var renderers = new List<Renderer>();
+            foreach (GameObject go in s_Objects)
+            {
+                if (go.m_Destroyed || !go.m_Live || !go.activeInHierarchy) continue;
+                foreach (Component c in go.m_Components)
+                    if (c is Camera cam && cam.enabled) cameras.Add(cam);
+                    else if (c is Renderer r && r.enabled && !r.m_Destroyed) renderers.Add(r);
+            }
+            var seen = new HashSet<Renderer>(renderers.FindAll(r => cameras.Exists(cam => cam.Sees(r))));
+            foreach (Renderer r in s_Seen)
+                if (!seen.Contains(r)) SendToObject(r.gameObject, "OnBecameInvisible");
+            foreach (Renderer r in seen)
+                if (!s_Seen.Contains(r)) SendToObject(r.gameObject, "OnBecameVisible");
+            s_Seen = seen;
         }
 
         // ---- coroutines and Invoke ----

@@ -110,7 +110,9 @@ namespace Example
                 names[i] = Label(row, "Name");
                 bars[i] = Bar(row, "Bar", 0, -20);
                 prices[i] = Label(row, "Price", "", 120);
-                Btn(row, "UpdateBTN", 200, 0).gameObject.AddComponent<UpdateBTN>()._id = i;
+                var update = Btn(row, "UpdateBTN", 200, 0).gameObject.AddComponent<UpdateBTN>();
+                update._id = i;
+                update.GetComponent<Button>().onClick.AddPersistentListener(update.OnClick);
             }
             upgrades.speedForeground = bars[0];
             upgrades.armorForeground = bars[1];

@@ -77,7 +77,6 @@ namespace Example
             var image = slot.AddComponent<Image>();
             var button = slot.AddComponent<Button>();
             var item = slot.AddComponent<WeaponItem>();
-            slot.AddComponent<SoundChecker>().type = SoundChecker.soundsType.changeWeapon;
             button.image = image;
             button.onClick.AddPersistentListener(item.Click);
             Img(slot, "weaponImage");

@@ -162,8 +162,10 @@ namespace Example
             }
         }
 
+        // The other UI kind's messages (OnPress, OnClick): they reach only an object that carries no Button.
         static void Message(GameObject go, string name, params object[] args)
         {
+            if (go.GetComponent<Button>() != null) return;
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
                 if (mb.isActiveAndEnabled) Engine.Send(mb, name, args);
         }

@@ -108,7 +108,8 @@ namespace Example
             Btn(settings.gameObject, "MenuBTN", 0, -100, settings.ToMenu);
             settings.changeControlLabel = Label(Btn(settings.gameObject, "ChangeControlBTN", 0, -200, controls.ChangeControl).gameObject, "Label");
             controls.changeBtns = new List<GameObject>();
-            for (int i = 0; i < controls.controlsList.Count; i++)
+            // ChangeControlOnPauseId handles the ids 0 and 1; the autogas layout is reached with ChangeControlBTN.
+            for (int i = 0; i < 2; i++)
             {
                 Button change = Btn<int>(settings.gameObject, "Control" + i, -200 + 200 * i, -280, controls.ChangeControlOnPauseId, i);
                 change.gameObject.AddComponent<ControlTypeBTN>()._id = i;

@@ -148,6 +148,10 @@ public class RaceStartTests : Game
         Assert.True(Controls.autogas);
         Assert.Null(Joystick.Instance);
         Assert.Same(Find("Canvas/HUD/AutogasControls/ShotBTN").GetComponent<Button>(), Dashboard.Instance.activeShotButton);
+        Vector3 from = Player.transform.position;
+        Do("click Canvas/SettingsWindow/ResumeBTN");
+        Wait(1);
+        Assert.True(Vector3.Distance(from, Player.transform.position) > 5);
     }
 
     [Fact]

@@ -67,7 +67,9 @@ public class SoundAndWindowTests : Game
         Do("click Canvas/MainPanel/DailyBTN");
         Assert.Equal("daily", Clip("Other").name);
         Do("click Canvas/DailyMain/CloseBTN", "click Canvas/MainPanel/Weapons/WeaponItem(Clone)#1");
-        Assert.Contains(Clip("Other").name, new[] { "weapon0", "weapon1" });
+        Assert.Equal("weapon0", Clip("Other").name);
+        Do("click Canvas/MainPanel/Weapons/WeaponItem(Clone)");
+        Assert.Equal("weapon1", Clip("Other").name);
     }
 
     [Theory]

@@ -30,7 +30,6 @@ namespace Example
             var upgrades = new GameObject("UpgradeController").AddComponent<UpgradeController>();
             var weapons = new GameObject("WeaponPanel").AddComponent<WeaponPanel>();
             menu.cars = new List<CarInMenu>();
-            menu.maxNumberCar = Prefabs.Cars;
             menu.carGarageRoot = Child(carPivot, "CarRoot").transform;
             menu.lightings = Child(garage, "Lightings");
             menu.weaponScrollItemPrfab = A<GameObject>("WeaponItem");

@@ -36,6 +36,11 @@ public class AudioController : MonoBehaviour
         {
             Instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(gameObject);
         // "soundVolume" and "musicVolume" must match the parameter names exposed on the mixers.
         Instance._soundMixer.audioMixer.SetFloat("soundVolume", this.Volume(Prefs.GetFloatPrefs(Prefs.soundVolume)));

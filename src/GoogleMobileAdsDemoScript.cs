@@ -71,6 +71,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         string appId = "YOUR_ADMOB_APP_ID";
         // The SDK is initialized before any ad is requested below.
         MobileAds.Initialize(appId);
+        RequestRewardBasedVideo();
 
         StartRequest();
     }
@@ -157,6 +158,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         interstitial.OnAdFailedToLoad += this.HandleInterstitialFailedToLoad;
         interstitial.OnAdOpening += this.HandleInterstitialOpened;
         interstitial.OnAdClosed += this.HandleInterstitialClosed;
+        interstitial.OnAdClosed += this.HandleInterstitialClosing;
         interstitial.OnAdLeavingApplication += this.HandleInterstitialLeftApplication;
 
         interstitial.LoadAd(this.createAdRequest());

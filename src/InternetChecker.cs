@@ -61,9 +61,11 @@ public class InternetChecker : MonoBehaviour {
 			//Если ответ пустой
 			else if(string.IsNullOrEmpty(www.text)) {
 				internetState = false; //нет доступа к интернету
+				www.Dispose();
 			}
 			else {
 				internetState = true;
+				www.Dispose();
 			}
 			if(internetState) {
 				InternetAvailable(); //интернет есть

@@ -27,14 +27,14 @@ public class LoadingScene : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		AsyncOperation async = SceneManager.LoadSceneAsync(sceneName); //загружаем сцену по имени
 		while(!async.isDone) {//пока сцена неактивна
-			// progress stays near 0.9 while the loaded scene is being activated, so the label
-			// rarely shows 100%.
+			// progress stays near 0.9 while the loaded scene is being activated, so 0.9 is shown
+			// as 100%.
 			float p = async.progress; //обновляем лоадер согласно прогресса
-			loader.value = p;
-			percentLabel.text = string.Format ("{0:0}", p * 100f) + "%"; //обновление процентов лоадера
 			if (p >= 0.9f) {
 				p = 0.999f;
 			}
+			loader.value = p;
+			percentLabel.text = string.Format ("{0:0}", p * 100f) + "%"; //обновление процентов лоадера
 			yield return true;
 		}
 	}

@@ -43,6 +43,7 @@ public class MainMenu : MonoBehaviour
     void Start()
     {
         CreateCars();
+        maxNumberCar = cars.Count;
         currentCar = Prefs.GetIntPrefs(Prefs.currentCar);
         currentWeapon = 0;
         ChangeWeaponOnCar(currentWeapon);
@@ -57,7 +58,6 @@ public class MainMenu : MonoBehaviour
                 AudioController.Instance.StartSound();
             }
         }
-        maxNumberCar = cars.Count;
     }
 
     private void OnEnable()
@@ -198,5 +198,6 @@ public class MainMenu : MonoBehaviour
         CarDataManager.Instance.UnlockAllCars();
         foreach (CarInMenu car in cars)
             car.isLock = false;
+        ActiveCar();
     }
 }

@@ -26,8 +26,9 @@ public class MoveCam : MonoBehaviour
         if (isPress)
         {
             _isPress = true;
-            StopCoroutine(Delay());
-            StartCoroutine(Delay());
+            canMove = false;
+            StopCoroutine("Delay");
+            StartCoroutine("Delay");
         }
         else
         {

@@ -15,6 +15,11 @@ public class MusicObject : MonoBehaviour
         {
             Instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(gameObject);
         StartMusic(musicInMenu);
 	}

@@ -56,6 +56,9 @@ public class SoundChecker : MonoBehaviour,IPointerDownHandler
             case soundsType.changeWeapon:
                 AudioController.Instance.ChangeWeapon();
                 break;
+            case soundsType.shopSuccess:
+                AudioController.Instance.ShopSuccess();
+                break;
         }
     }
 

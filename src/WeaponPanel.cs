@@ -43,21 +43,20 @@ public class WeaponPanel : MonoBehaviour
         // The chosen weapon is saved under activeWeapon.
         Prefs.SetIntPrefs(Prefs.activeWeapon, _id);
         MainMenu.Instance.ChangeWeaponOnCar(_id);
-        // Child order must match weapon numbers. Each slot is reset to the default look, the
-        // chosen one gets the active sprite and 1.08 scale, then InitState applies the lock look.
+        // Child order must match weapon numbers. Each slot is reset to the default look and
+        // InitState applies the lock look, then the chosen one gets the active sprite and 1.08 scale.
         for (int a = 0; a < MainMenu.Instance._weaponScrollGrid.transform.childCount; a++)
         {
             MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Image>().rectTransform.localScale = new Vector2(1f, 1f);
             MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Image>().sprite = defaultSprite;
             MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Button>().image.sprite = defaultSprite;
+            MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<WeaponItem>().InitState();
             if (_id == a)
             {
                 MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Image>().sprite = activeSprite;
                 MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Button>().image.sprite = activeSprite;
                 MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<Image>().rectTransform.localScale = new Vector2(1.08f, 1.08f);
             }
-
-            MainMenu.Instance._weaponScrollGrid.transform.GetChild(a).GetComponent<WeaponItem>().InitState();
         }
 
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,6 +13,8 @@ public class GarageTests : Game
     public void NextAndPreviousCarShowItsNameLockPriceAndStats()
     {
         Launch();
+        Transform cars = Find("Garage3D/CarPivot/CarRoot").transform;
+        Assert.Equal(1, Enumerable.Range(0, cars.childCount).Count(i => cars.GetChild(i).gameObject.activeSelf));
         Do("click " + Garage + "NextCarBTN");
         Assert.Equal("Blizzard", Text(Garage + "CarName"));
         Assert.True(Active(Garage + "LockIcon") && Active(Garage + "BuyCarBTN"));

@@ -22,7 +22,7 @@ public class RaceStartTests : Game
         StartRace();
         SceneManager.sceneLoaded -= loaded;
         Assert.Equal(new[] { "LoadingScene", "Level1" }, scenes);
-        Assert.Equal("90%", percent.text);
+        Assert.Equal("100%", percent.text);
         Assert.Equal(0, PlayerPrefs.GetInt("activeLevel"));
         Assert.Equal(Characteristics.locationList.Desert, Characteristics.currentLocation);
     }

@@ -25,9 +25,9 @@ public class AI_myController : MonoBehaviour {
 		if(target != null){
 			if(transform.InverseTransformPoint(target.transform.position).magnitude < 10f){
 				FindTarget();
-				StartCoroutine(IE_FindTarget());
 			}
 		}
+		StartCoroutine(IE_FindTarget());
 	}
 
 	public void FindTarget(){

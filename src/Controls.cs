@@ -38,9 +38,11 @@ public class Controls : MonoBehaviour {
             break;
       }
       Prefs.SetIntPrefs(Prefs.activeControl, _typeControlObject);
+      currentControl = _typeControlObject;
       controlsList[_typeControlObject].SetActive(true);
       Dashboard.Instance.activekillEnemiesLabel = controlsList[_typeControlObject].GetComponent<TypeControls>().activeKillEnemiesLabel;
       Dashboard.Instance.activeTimerLabel = controlsList[_typeControlObject].GetComponent<TypeControls>().activeTimerLabel;
+      Dashboard.Instance.activeShotButton = controlsList[_typeControlObject].GetComponent<TypeControls>().shotButton;
    }
 
    public void ChangeControl() {

@@ -40,7 +40,7 @@ public class FireCollider : MonoBehaviour
         }
         else
         {
-            if(col.tag == "enemie")
+            if(col.tag == "enemie" && col.GetComponent<FindParent>() != null)
             {
                col.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(car.GetComponent<CarCharacteristics>().activeDamage, car);
             }

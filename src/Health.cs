@@ -152,6 +152,10 @@ public class Health : MonoBehaviour
                 resetTime = 0;
             }
         }
+        else
+        {
+            resetTime = 0;
+        }
     }
 
     void RespawnBot()
@@ -183,6 +187,7 @@ public class Health : MonoBehaviour
     IEnumerator DestroyBot()
     {
         yield return new WaitForSeconds(10);
+        Destroy(currentSlider);
         Destroy(gameObject);
     }
     IEnumerator DelayToCreateBot()

@@ -8,7 +8,7 @@ public class HealthRecovery : MonoBehaviour {
 
    void Start() {
       yRotation = 0;
-      yRotation = root.transform.localRotation.y;
+      yRotation = root.transform.localEulerAngles.y;
    }
 
    void Update() {

@@ -11,7 +11,7 @@ public class Minigun : Gun {
             bulletPrefab.GetComponent<bullet>().strenghtBullet = strenghtBullet;
             bulletPrefab.GetComponent<bullet>().damageBullet = _parent.GetComponent<CarCharacteristics>().activeDamage;
             bulletPrefab.GetComponent<bullet>().car = _parent.gameObject;
-            activeGun.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), activeGun.localRotation.z);
+            activeGun.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), activeGun.localEulerAngles.z);
             Weapon.Instance.ShotGun(activeGun.gameObject, bulletPrefab, _parent.gameObject);
         }
     }
@@ -45,12 +45,16 @@ public class Minigun : Gun {
                         Shot();
                         CreateFlashes();
                     }
+                    else {
+                        DestroyFlashes();
+                    }
                 }
                 else {
                     DestroyFlashes();
                 }
             }
             else {
+                DestroyFlashes();
             }
         }
     }

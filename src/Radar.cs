@@ -5,8 +5,7 @@ public class Radar : MonoBehaviour {
 	private float zRotation;
 	private void Start() {
 		zRotation = 0;
-		// This reads the quaternion's z component (-1..1), not an angle in degrees.
-		zRotation = spinner.transform.localRotation.z;
+		zRotation = spinner.transform.localEulerAngles.z;
 	}
 	void Update () {
 		spinner.transform.localRotation = Quaternion.Euler(0, 0, zRotation); //вращает луч радара

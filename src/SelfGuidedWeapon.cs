@@ -80,6 +80,7 @@ public class SelfGuidedWeapon : Gun {
                     if (!canShot) {
                         ChangeTarget(SingleTarget);
                     }
+                    break;
                 }
             }
         }

@@ -27,7 +27,7 @@ public class SpecialCar5 : Gun {
                 bulletPrefab.GetComponent<bullet>().strenghtBullet = strenghtBullet;
                 bulletPrefab.GetComponent<bullet>().damageBullet = damageBullet;
                 bulletPrefab.GetComponent<bullet>().car = _parent.gameObject;
-                activeGun.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), activeGun.localRotation.z);
+                activeGun.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), activeGun.localEulerAngles.z);
                 Weapon.Instance.ShotGun(activeGun.gameObject, bulletPrefab, _parent.gameObject);
             }
 
@@ -36,7 +36,7 @@ public class SpecialCar5 : Gun {
                 bulletPrefab.GetComponent<bullet>().strenghtBullet = strenghtBullet;
                 bulletPrefab.GetComponent<bullet>().damageBullet = damageBullet;
                 bulletPrefab.GetComponent<bullet>().car = _parent.gameObject;
-                bulletStartSecondPosition.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), bulletStartSecondPosition.localRotation.z);
+                bulletStartSecondPosition.localRotation = Quaternion.Euler(startRotation.x + UnityEngine.Random.Range(-dispersion, dispersion), startRotation.y + UnityEngine.Random.Range(-dispersion, dispersion), bulletStartSecondPosition.localEulerAngles.z);
                 Weapon.Instance.ShotGun(bulletStartSecondPosition.gameObject, bulletPrefab, _parent.gameObject);
             }
         }

@@ -46,13 +46,13 @@ public class bullet : BulletMain
             {
                 if (collision.gameObject.GetComponent<CarCharacteristics>() == null && collision.gameObject != car.gameObject)
                 {
-                    if(collision.GetComponent<FindParent>() != null)
+                    if(collision.GetComponent<FindParent>() != null && collision.GetComponent<FindParent>()._parent != car)
                     {
                         collision.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(damageBullet, car);
                         collision.GetComponent<FindParent>()._parent.GetComponent<Rigidbody>().AddForceAtPosition(transform.forward, transform.position);
                     }
                 }
-                else
+                else if (collision.gameObject != car)
                 {
                     collision.gameObject.GetComponent<Health>().TakeDamage(damageBullet, car);
                 }

@@ -136,6 +136,18 @@ public class RaceStartTests : Game
     }
 
     [Fact]
+    public void ABotThatReachesItsTargetPicksAnother()
+    {
+        Race(0, 0);
+        GameObject bot = Duel(60);
+        Wait(1.5f);
+        Transform target = Of<RCC_AICarController>(bot).targetChase;
+        Park(bot, target.position);
+        Wait(1.5f);
+        Assert.NotSame(target, Of<RCC_AICarController>(bot).targetChase);
+    }
+
+    [Fact]
     public void TheControlTypeIsSavedAndChangeControlGoesToTheNextLayout()
     {
         Launch();

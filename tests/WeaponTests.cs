@@ -35,6 +35,16 @@ public class WeaponTests : Game
     }
 
     [Fact]
+    public void ABulletSparesTheCarThatFiredIt()
+    {
+        Race(0, 0);
+        Alone();
+        Of<CarCharacteristics>(Player).minigun.GetComponent<Gun>().bulletStartFirstPosition.localPosition = new Vector3(0, 1, -1);
+        Fire(0.5f);
+        Assert.Equal(Of<Health>(Player).maxHealth, Armor(Player));
+    }
+
+    [Fact]
     public void TheMachinegunSpinsUpBeforeItFires()
     {
         Race(0, 7);
@@ -117,6 +127,16 @@ public class WeaponTests : Game
         Assert.Equal(bot, missile.Target.gameObject.GetComponentInParentCar());
         Wait(2);
         Assert.Equal(before - 250, Armor(bot));
+    }
+
+    [Fact]
+    public void SeveralBotsInTheAimConeDoNotLockOnSooner()
+    {
+        Race(0, 9);
+        Alone();
+        for (int i = 0; i < Bots.Count; i++) Park(Bots[i], new Vector3(3 * i - 4, 0, 30));
+        Wait(3.5f);
+        Assert.Equal("aimDefault", Find("Canvas/AIMPosition/Root/Aim").GetComponent<Image>().sprite.name);
     }
 
     [Fact]

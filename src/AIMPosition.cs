@@ -44,7 +44,7 @@ public class AIMPosition : MonoBehaviour {
 				root.transform.localPosition = new Vector2 (root.transform.localPosition.x, root.transform.localPosition.y + 500 / distance);
 				root.transform.localScale = new Vector2(0.7f, 0.7f);
 			}else{
-				Main3D.Instance.playerCar.GetComponent<CarCharacteristics> ().selfGuidedRocket.GetComponent<SelfGuidedWeapon> ().ResetAIM();;
+				Main3D.Instance.playerCar.GetComponent<CarCharacteristics> ().selfGuidedRocket.GetComponent<SelfGuidedWeapon> ().ResetAIM();
 				Main3D.Instance.playerCar.GetComponent<CarCharacteristics> ().selfGuidedRocket.GetComponent<SelfGuidedWeapon> ().timer = 0;
 			}
 		}

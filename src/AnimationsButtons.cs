@@ -14,7 +14,7 @@ public class AnimationsButtons : MonoBehaviour {
 	/// jumps back to -500. The light is assumed to start at -500.
 	/// </summary>
 	private IEnumerator MoveLights() {
-		activeLight = lights [Random.Range (0, lights.Count)].gameObject; //активное свечение выбирается из списка свечений по рандому
+		activeLight = lights [Random.Range (0, lights.Count)]; //активное свечение выбирается из списка свечений по рандому
 		yield return new WaitForSeconds (1);
 
 		LeanTween.moveLocalX (activeLight, 500, 1f) //по иксу свечение смещается координатно от - 500 до 500, затем обнуляется и координата и запускается коуотин добавляя новое произвольное значение светящегося слова

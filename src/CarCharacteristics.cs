@@ -75,7 +75,7 @@ public class CarCharacteristics : MonoBehaviour {
 			armor = Characteristics.GetArmor (MainMenu.currentCar);
 			damage = Random.Range (randomDamage, Characteristics.maxCharacteristics);
 			botMainWeapon = Random.Range (1, 3);
-			gameObject.GetComponent<RCC_AICarController> ().enabled = true;
+			GetComponent<RCC_AICarController> ().enabled = true;
 			GameObject _sphere = Instantiate (redSphere, transform.position, Quaternion.identity);
 			_sphere.transform.SetParent (transform);
 			_sphere.transform.localPosition = Vector3.zero;

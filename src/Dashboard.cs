@@ -21,7 +21,7 @@ public class Dashboard : MonoBehaviour {
       }
       deathPlayerCount = 0;
       countEnemiesKill = 0;
-      mainCam3D = GameObject.Find("RCCCamera/Pivot/Camera").gameObject;
+      mainCam3D = GameObject.Find("RCCCamera/Pivot/Camera");
    }
 
    public void RestartCar() {

@@ -28,7 +28,7 @@ public class Drill : MonoBehaviour {
 
     private void OnTriggerStay(Collider collision) {
         if (collision.transform.tag == "enemie") {
-            currentTarget = collision.transform.gameObject;
+            currentTarget = collision.gameObject;
             if (collision.transform.GetComponent<FindParent>() != null) {
                 collision.transform.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(damage, Main3D.Instance.playerCar);
                 EnableGunEffect();

@@ -8,7 +8,7 @@ public class ExplozionBarrel : MonoBehaviour {
 
    void OnCollisionEnter(Collision _col) {
       if (_col.transform.tag == "Player" || _col.transform.tag == "enemie") {
-         GameObject explosionSpawn = (GameObject)Instantiate(explosion);
+         GameObject explosionSpawn = Instantiate(explosion);
          explosionSpawn.transform.position = transform.position;
 
          Vector3 explosionPos = transform.position;
@@ -17,7 +17,7 @@ public class ExplozionBarrel : MonoBehaviour {
             Rigidbody rb = hit.GetComponent<Rigidbody>();
             if (hit.GetComponent<FindParent>() != null) {
                hit.GetComponent<FindParent>()._parent.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0f);
-               hit.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(UnityEngine.Random.Range(50, 100));
+               hit.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(Random.Range(50, 100));
             }
             if (rb != null) {
                rb.AddExplosionForce(power, explosionPos, radius, 3.0f);

@@ -39,7 +39,7 @@ public class Health : MonoBehaviour
     void CreateHealthSlider()
     {
         GameObject health = Instantiate(sliderHealthPrefab);
-        health.transform.transform.position = new Vector2(0, 100);
+        health.transform.position = new Vector2(0, 100);
         health.transform.SetParent(Dashboard.Instance.healthRoot);
         health.transform.localScale = Vector2.one;
 
@@ -165,8 +165,8 @@ public class Health : MonoBehaviour
         GetComponent<Rigidbody>().AddForce(Vector3.up*100, ForceMode.Impulse);
         GetComponent<RCC_CarControllerV3>().brakeInput = 1;
         GetComponent<RCC_CarControllerV3>().KillEngine();
-        Transform SmokeExplode = Instantiate(ExplosionEffect, transform.position, transform.rotation) as Transform;
-        Transform SmokeTrail = Instantiate(SmokeEffect, transform.position, transform.rotation) as Transform;
+        Instantiate(ExplosionEffect, transform.position, transform.rotation);
+        Transform SmokeTrail = Instantiate(SmokeEffect, transform.position, transform.rotation);
         SmokeTrail.transform.SetParent(gameObject.transform);
         StartCoroutine(DelayToCreateBot());
 
@@ -204,8 +204,8 @@ public class Health : MonoBehaviour
         StartCoroutine(DelayRespawn());
         GetComponent<RCC_CarControllerV3>().brakeInput = 1;
         GetComponent<RCC_CarControllerV3>().KillEngine();
-        Transform SmokeExplode = Instantiate(ExplosionEffect, transform.position, transform.rotation) as Transform;
-        Transform SmokeTrail = Instantiate(SmokeEffect, transform.position, transform.rotation) as Transform;
+        Instantiate(ExplosionEffect, transform.position, transform.rotation);
+        Transform SmokeTrail = Instantiate(SmokeEffect, transform.position, transform.rotation);
         SmokeTrail.transform.SetParent(gameObject.transform);
     }
 

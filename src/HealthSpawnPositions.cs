@@ -20,9 +20,9 @@ public class HealthSpawnPositions : MonoBehaviour {
          }
       }
       if (countEmptyPlaces > 0) {
-         int randomPosition = UnityEngine.Random.Range(0, healthPositionsList.Count);
+         int randomPosition = Random.Range(0, healthPositionsList.Count);
          if (healthPositionsList[randomPosition].isEmpty) {
-            GameObject health = (GameObject)Instantiate(healthPrefab, healthPositionsList[randomPosition].transform.position, Quaternion.identity);
+            GameObject health = Instantiate(healthPrefab, healthPositionsList[randomPosition].transform.position, Quaternion.identity);
             health.transform.position = healthPositionsList[randomPosition].transform.position;
             health.transform.localScale = Vector3.one;
             healthPositionsList[randomPosition].isEmpty = false;
@@ -37,7 +37,7 @@ public class HealthSpawnPositions : MonoBehaviour {
    }
 
    IEnumerator DelayToCreateHealth() {
-      yield return(new WaitForSeconds(timeSpawnHealth));
+      yield return new WaitForSeconds(timeSpawnHealth);
       CreateHealth();
    }
 }

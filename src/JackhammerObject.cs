@@ -48,7 +48,7 @@ public class JackhammerObject : MonoBehaviour
     {
         if (collision.transform.tag == "enemie")
         {
-            currentTarget = collision.transform.gameObject;
+            currentTarget = collision.gameObject;
             if (collision.transform.GetComponent<FindParent>() != null && !isDamage)
             {
                 collision.transform.GetComponent<FindParent>()._parent.GetComponent<Health>().TakeDamage(damage, Main3D.Instance.playerCar);

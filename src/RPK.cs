@@ -25,10 +25,9 @@ public class RPK : Gun {
                 bulletPrefab.GetComponent<RocketBullet>().strenghtBullet = strenghtBullet;
                 bulletPrefab.GetComponent<RocketBullet>().damageBullet = _parent.GetComponent<CarCharacteristics>().activeDamage;
                 bulletPrefab.GetComponent<RocketBullet>().car = _parent.gameObject;
-                Quaternion rot = activeGun.gameObject.transform.rotation;
-                GameObject bullet = Instantiate(bulletPrefab, activeGun.gameObject.transform.position, rot);
+                GameObject bullet = Instantiate(bulletPrefab, activeGun.position, activeGun.rotation);
                 bullet.GetComponent<BulletMain>().car = _parent.gameObject;
-                bullet.transform.position = activeGun.gameObject.transform.position;
+                bullet.transform.position = activeGun.position;
                 currentBullet++;
                 if (currentBullet == 4) {
                     StartCoroutine(FourRocketReload());

@@ -31,10 +31,9 @@ public class SelfGuidedWeapon : Gun {
             bulletPrefab.GetComponent<RocketBullet>().speed = speedBullet;
             bulletPrefab.GetComponent<RocketBullet>().strenghtBullet = strenghtBullet;
             bulletPrefab.GetComponent<RocketBullet>().damageBullet = _parent.GetComponent<CarCharacteristics>().activeDamage;
-            Quaternion rot = activeGun.gameObject.transform.rotation;
-            GameObject bullet = Instantiate(bulletPrefab, activeGun.gameObject.transform.position, rot);
+            GameObject bullet = Instantiate(bulletPrefab, activeGun.position, activeGun.rotation);
             bullet.GetComponent<BulletMain>().car = _parent.gameObject;
-            bullet.transform.position = activeGun.gameObject.transform.position;
+            bullet.transform.position = activeGun.position;
             bullet.GetComponent<csGuidedMissile>().Target = _target.transform;
             ResetAIM();
             timer = 0f;

@@ -33,7 +33,7 @@ public class SpecialCar8 : Gun {
    }
 
    IEnumerator Reload() {
-      yield return(new WaitForSeconds(reloadTime));
+      yield return new WaitForSeconds(reloadTime);
       isNitro = false;
       isready = true;
    }

@@ -9,6 +9,6 @@ public class StartPosition : MonoBehaviour {
 	private void Awake() {
 		// The first child marks the direction a car faces after spawning. GetChild(0) throws if
 		// there is no child.
-		direction = gameObject.transform.GetChild (0).transform.gameObject;//находим ссылку на ребенка для расположения машины после ее создания
+		direction = transform.GetChild (0).gameObject;//находим ссылку на ребенка для расположения машины после ее создания
 	}
 }

@@ -32,12 +32,12 @@ public class Timer : MonoBehaviour {
    void Update() {
       if (timerValue > 0) {
          System.TimeSpan totalTime = stopwatchP.Elapsed;
-         oldTime = (int)totalTime.Seconds;
+         oldTime = totalTime.Seconds;
          if (oldTime != currentTime) {
             timerValue = timerValue - 1.0f;
          }
          currentTime = oldTime;
-         Dashboard.Instance.activeTimerLabel.text = (string.Format("{0}:{1}", ((int)timerValue / 60).ToString("00"), (timerValue % 60).ToString("00")));
+         Dashboard.Instance.activeTimerLabel.text = string.Format("{0}:{1}", ((int)timerValue / 60).ToString("00"), (timerValue % 60).ToString("00"));
       } else {
          if (!OverGame.isOverGame) {
          OverGame.isOverGame = true;

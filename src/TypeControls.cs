@@ -13,7 +13,7 @@ public class TypeControls : MonoBehaviour {
    }
 
    IEnumerator Delay() {
-      yield return(new WaitForSeconds(0.5f));
+      yield return new WaitForSeconds(0.5f);
       activeKillEnemiesLabel.text = Dashboard.Instance.countEnemiesKill.ToString();
    }
 }

@@ -22,8 +22,7 @@ public class Weapon : MonoBehaviour {
          Bar.transform.position = bulletStartPosition.transform.position;
          Bar.transform.rotation = bulletStartPosition.transform.rotation;
       } else {
-         Quaternion rotationBar = bulletStartPosition.transform.rotation;
-         Bar = (GameObject)Instantiate(_bulletPrefab, bulletStartPosition.transform.position, rotationBar);
+         Bar = Instantiate(_bulletPrefab, bulletStartPosition.transform.position, bulletStartPosition.transform.rotation);
          Bar.transform.position = bulletStartPosition.transform.position;
          BarObject.Add(Bar);
       }

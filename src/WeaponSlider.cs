@@ -24,11 +24,11 @@ public class WeaponSlider : MonoBehaviour {
       _numWeaponInLine = 0;
       for (int i = 0;i < 11;i++) {
          if (Prefs.GetIntPrefs(Prefs.lockWeapon + i) == 0) {
-            WeaponSliderItem weaponSliderItem = (WeaponSliderItem)Instantiate(weaponSliderItemPrefab);
+            WeaponSliderItem weaponSliderItem = Instantiate(weaponSliderItemPrefab);
             weaponSliderItem.transform.SetParent(listRoot);
             weaponSliderItem.transform.localScale = Vector2.one;
             weaponSliderItem._lineNumber = i;
-            weaponSliderItem.GetComponent<WeaponSliderItem>().back.sprite = weaponsSprites[i];
+            weaponSliderItem.back.sprite = weaponsSprites[i];
          }
       }
       countChildInScroll = listRoot.transform.childCount;

@@ -44,7 +44,7 @@ public class bullet : BulletMain
         {
             if (collision.gameObject.tag == "enemie" || collision.gameObject.tag == "Player")
             {
-                if (collision.gameObject.GetComponent<CarCharacteristics>() == null && collision.gameObject != car.gameObject)
+                if (collision.gameObject.GetComponent<CarCharacteristics>() == null && collision.gameObject != car)
                 {
                     if(collision.GetComponent<FindParent>() != null && collision.GetComponent<FindParent>()._parent != car)
                     {

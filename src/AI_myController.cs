@@ -31,13 +31,11 @@ public class AI_myController : MonoBehaviour {
 	}
 
 	public void FindTarget(){
-		int rand = Random.Range(0, 100);
-		if (rand < 50) {
-			int random = Random.Range (0, 100);
-			if (random < 50) {
-				int rand_2 = Random.Range (0, Main3D.Instance.carsOnTrack.Count);
-				if (Main3D.Instance.carsOnTrack [rand_2] != null) {
-					aiCarController.targetChase = Main3D.Instance.carsOnTrack [rand_2].transform;
+		if (Random.Range(0, 100) < 50) {
+			if (Random.Range (0, 100) < 50) {
+				int randomCar = Random.Range (0, Main3D.Instance.carsOnTrack.Count);
+				if (Main3D.Instance.carsOnTrack [randomCar] != null) {
+					aiCarController.targetChase = Main3D.Instance.carsOnTrack [randomCar].transform;
 				} else {
 					aiCarController.targetChase = Main3D.Instance.playerCar.transform;
 				}
@@ -51,8 +49,7 @@ public class AI_myController : MonoBehaviour {
 			target = oldTarget;
 			target = null;
 		} else {
-			int rand_3 = Random.Range (0, 100);
-			if (rand_3 < 50) {
+			if (Random.Range (0, 100) < 50) {
 				target = Main3D.Instance.startPos [Random.Range (0, Main3D.Instance.startPos.Length)].transform;
 			} else {
 				target = Main3D.Instance.playerCar.transform;

@@ -63,17 +63,15 @@ public class CarCharacteristics : MonoBehaviour {
 			GetComponent<RCC_CarControllerV3> ().maxspeed = CarDataManager.Instance.carList [MainMenu.currentCar].startSpeed + CarDataManager.Instance.carList [MainMenu.currentCar].startSpeed * (speed / 10);
 			GetComponent<Health> ().maxHealth = CarDataManager.Instance.carList [MainMenu.currentCar].startHealth + CarDataManager.Instance.carList [MainMenu.currentCar].startHealth * (armor / 10);
 			armor = GetComponent<Health> ().maxHealth;
-			int _paint = Prefs.GetIntPrefs (Prefs.activeWeapon);
-			ChangeMainWeaponOnPlayer (_paint);
+			ChangeMainWeaponOnPlayer (Prefs.GetIntPrefs (Prefs.activeWeapon));
 		} else {
-			float randomSpeed = Characteristics.GetSpeed (MainMenu.currentCar);
-			float randomHanding = Characteristics.GetHanding (MainMenu.currentCar);
-			float randomDamage = Characteristics.GetDamage (MainMenu.currentCar);
-			float randomArmor = Characteristics.GetArmor (MainMenu.currentCar);
-			speed = Random.Range (randomSpeed, Characteristics.maxCharacteristics);
-			handing = Random.Range (randomHanding, Characteristics.maxCharacteristics);
+			float minSpeed = Characteristics.GetSpeed (MainMenu.currentCar);
+			float minHanding = Characteristics.GetHanding (MainMenu.currentCar);
+			float minDamage = Characteristics.GetDamage (MainMenu.currentCar);
+			speed = Random.Range (minSpeed, Characteristics.maxCharacteristics);
+			handing = Random.Range (minHanding, Characteristics.maxCharacteristics);
 			armor = Characteristics.GetArmor (MainMenu.currentCar);
-			damage = Random.Range (randomDamage, Characteristics.maxCharacteristics);
+			damage = Random.Range (minDamage, Characteristics.maxCharacteristics);
 			botMainWeapon = Random.Range (1, 3);
 			GetComponent<RCC_AICarController> ().enabled = true;
 			GameObject _sphere = Instantiate (redSphere, transform.position, Quaternion.identity);
@@ -85,52 +83,43 @@ public class CarCharacteristics : MonoBehaviour {
 			GetComponent<RCC_CarControllerV3> ().maxspeed = 110 + speed * 10;
 			switch (Prefs.GetIntPrefs (Prefs.activeLevel)) {
 			case 0:
-				int rand_0 = Random.Range (0, 100);
-				if (rand_0 > 50) {
+				if (Random.Range (0, 100) > 50) {
 					ChangeMainWeaponOnBot (0);
 				}
 				armor = 500+ Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor;
 				break;
 			case 1:
-				int rand = Random.Range (0, 100);
-				if (rand > 30) {
-					int _rand = Random.Range (0, 2);
-					ChangeMainWeaponOnBot (_rand);
+				if (Random.Range (0, 100) > 30) {
+					ChangeMainWeaponOnBot (Random.Range (0, 2));
 				}
 				armor = 600+ Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor;
 				break;
 			case 2:
-				int rand_1 = Random.Range (0, 100);
-				if (rand_1 > 80) {
-					int _rand1 = Random.Range (0, 3);
-					ChangeMainWeaponOnBot (_rand1);
+				if (Random.Range (0, 100) > 80) {
+					ChangeMainWeaponOnBot (Random.Range (0, 3));
 				}
 				armor = 600 + Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor * 1.2f;
 				break;
 			case 3:
-				int rand_2 = Random.Range (0, 4);
-				ChangeMainWeaponOnBot (rand_2);
+				ChangeMainWeaponOnBot (Random.Range (0, 4));
 				armor = 800+ Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor * 1.3f;
 				break;
 			case 4:
-				int rand_3 = Random.Range (0, 4);
-				ChangeMainWeaponOnBot (rand_3);
+				ChangeMainWeaponOnBot (Random.Range (0, 4));
 				armor = 1000+ Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor * 1.4f;
 				break;
 			case 5:
-				int rand_5 = Random.Range (0, 4);
-				ChangeMainWeaponOnBot (rand_5);
+				ChangeMainWeaponOnBot (Random.Range (0, 4));
 				armor = 1200+ Random.Range(0, 200);
 				GetComponent<Health> ().maxHealth = armor * 1.4f;
 				break;
 			default:
-				int rand_6 = Random.Range (0, 4);
-				ChangeMainWeaponOnBot (rand_6);
+				ChangeMainWeaponOnBot (Random.Range (0, 4));
 				armor = 800+ Random.Range(0, 100);
 				GetComponent<Health> ().maxHealth = armor * 1.1f;
 				break;

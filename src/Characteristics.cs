@@ -181,9 +181,7 @@ public class Characteristics : MonoBehaviour
 	}
 
 	public static int GetMoney(){
-		int bonus;
-		bonus = Prefs.GetIntPrefs (Prefs.money);
-		return bonus;
+		return Prefs.GetIntPrefs (Prefs.money);
 	}
 
 	public static int GetPriceSpeed(int _car)

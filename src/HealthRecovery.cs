@@ -7,7 +7,6 @@ public class HealthRecovery : MonoBehaviour {
    private float yRotation;
 
    void Start() {
-      yRotation = 0;
       yRotation = root.transform.localEulerAngles.y;
    }
 

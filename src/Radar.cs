@@ -4,7 +4,6 @@ public class Radar : MonoBehaviour {
 	public GameObject spinner;
 	private float zRotation;
 	private void Start() {
-		zRotation = 0;
 		zRotation = spinner.transform.localEulerAngles.z;
 	}
 	void Update () {

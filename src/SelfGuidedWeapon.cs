@@ -44,8 +44,7 @@ public class SelfGuidedWeapon : Gun {
 
     private float AngleValue(Transform Target, Transform _Transform) {
         Vector3 dir = (Target.transform.position - _Transform.position).normalized; // get direction from current obj to target
-        float direction = Vector3.Angle(dir, _Transform.forward); // get angle between camera and target object
-        return direction;
+        return Vector3.Angle(dir, _Transform.forward); // get angle between camera and target object
     }
 
     /// <summary>

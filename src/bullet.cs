@@ -119,17 +119,15 @@ public class bullet : BulletMain
 
     void CreateSpark(string _tag)
     {
-        Quaternion rot;
-        rot = transform.rotation;
         switch (_tag)
         {
             case "enemie":
-                GameObject spark1 = Instantiate(spark, transform.position, rot);
+                GameObject spark1 = Instantiate(spark, transform.position, transform.rotation);
                 spark1.GetComponent<AudioSource>().clip = metallSoundsSparks[Random.Range(0, metallSoundsSparks.Count)];
                 spark1.GetComponent<AudioSource>().Play();
                 break;
             case "sand":
-                GameObject spark2 = Instantiate(sparkInpactSand, transform.position, rot);
+                GameObject spark2 = Instantiate(sparkInpactSand, transform.position, transform.rotation);
                 if(spark2.GetComponent<AudioSource>() != null)
                 {
                     spark2.GetComponent<AudioSource>().clip = sandSoundsSparks[Random.Range(0, sandSoundsSparks.Count)];
@@ -137,7 +135,7 @@ public class bullet : BulletMain
                 }
                 break;
             case "stone":
-                GameObject spark3 = Instantiate(sparkInpactStone, transform.position, rot);
+                GameObject spark3 = Instantiate(sparkInpactStone, transform.position, transform.rotation);
                 spark3.transform.rotation = Quaternion.FromToRotation(Vector3.forward, Vector3.back) ;
                 if(spark3.GetComponent<AudioSource>() != null)
                 {
@@ -146,7 +144,7 @@ public class bullet : BulletMain
                 }
                 break;
             default:
-                GameObject spark4 = Instantiate(spark, transform.position, rot);
+                Instantiate(spark, transform.position, transform.rotation);
                 break;
         }
     }

@@ -26,7 +26,7 @@ public class AudioController : MonoBehaviour
 
     public AudioClip dailySuccess;
     public AudioClip shopSuccessClip;
-    int acticeChangeWeaponSound = 0;
+    int activeChangeWeaponSound = 0;
     private float musicDelay = 0.5f;
 	// Use this for initialization
 	void Start () 
@@ -116,17 +116,17 @@ public class AudioController : MonoBehaviour
     {
         // Alternates between clips 0 and 1, starting with 1, so changeWeapons needs at least two
         // entries.
-        if (acticeChangeWeaponSound == 0)
+        if (activeChangeWeaponSound == 0)
         {
 
-            acticeChangeWeaponSound = 1;
+            activeChangeWeaponSound = 1;
         }
         else 
         {
-            acticeChangeWeaponSound = 0;
+            activeChangeWeaponSound = 0;
         }
 
-        otherSoundSource.clip = changeWeapons[acticeChangeWeaponSound];
+        otherSoundSource.clip = changeWeapons[activeChangeWeaponSound];
         otherSoundSource.Play();
     }
 

@@ -22,7 +22,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     private bool rewardBasedEventHandlersSet = false;
 
     /// <summary>
-    /// Gates interstitials, not banners: false until DelayIntrstittial completes, and false again
+    /// Gates interstitials, not banners: false until DelayInterstitial completes, and false again
     /// after every interstitial shown.
     /// </summary>
     public bool canShowBanner;
@@ -42,7 +42,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
             canShowBanner = false;
             request();
             bannerView.Show();
-            StartCoroutine(DelayIntrstittial());
+            StartCoroutine(DelayInterstitial());
         }
         print("initializing banner End");
         
@@ -272,7 +272,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
                     // Closes the gate and reopens it after timeDelayInterstitial seconds, so at
                     // most one interstitial per 90 seconds.
                     canShowBanner = false;
-                    StartCoroutine(DelayIntrstittial());
+                    StartCoroutine(DelayInterstitial());
                 }
                 else
                 {
@@ -286,7 +286,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     /// <summary>
     /// Sole place that sets canShowBanner back to true.
     /// </summary>
-    IEnumerator DelayIntrstittial()
+    IEnumerator DelayInterstitial()
     {
         yield return new WaitForSeconds(timeDelayInterstitial);
         canShowBanner = true;

@@ -126,10 +126,10 @@ public class Health : MonoBehaviour
     IEnumerator DelayRespawn()
     {
         yield return new WaitForSeconds(3);
-        ResetThisCAr();
+        ResetThisCar();
     }
 
-    void ResetThisCAr()
+    void ResetThisCar()
     {
         isDestroy = false;
         ReturnMaxHealth();
@@ -147,7 +147,7 @@ public class Health : MonoBehaviour
             {
                 if (!isDestroy)
                 {
-                    ResetThisCAr();
+                    ResetThisCar();
                 }
                 resetTime = 0;
             }

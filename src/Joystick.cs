@@ -9,7 +9,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
    public GameObject _mainParent;
    public Camera cam;
    public Transform center;
-   private double fullLenght;
+   private double fullLength;
    private double k;
    private double xC;
    private double yC;
@@ -104,11 +104,11 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
       if (joysticStatic) {
          Vector2 screenPoints = cam.WorldToScreenPoint(myJoystick.GetComponent<RectTransform>().position);
          Vector2 diff = new Vector2(_touchPosition.x - screenPoints.x, _touchPosition.y - screenPoints.y);
-         double lenght = Math.Sqrt(diff.x * diff.x + diff.y * diff.y);
-         if (lenght < radius) {
+         double length = Math.Sqrt(diff.x * diff.x + diff.y * diff.y);
+         if (length < radius) {
             stick.transform.position = cam.ScreenToWorldPoint(_touchPosition);
             stick.transform.position = new Vector3(stick.transform.position.x, stick.transform.position.y, 0.0f);
-            impulse = lenght / radius;
+            impulse = length / radius;
          } else {
 
             Vector2 start = diff.normalized;
@@ -139,10 +139,10 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
          }
       } else {
          Vector2 touchPosition = new Vector2(_touchPosition.x, _touchPosition.y);
-         double lenght = Math.Sqrt((touchPosition.x - _startTouchPosition.x) * (touchPosition.x - _startTouchPosition.x) + (touchPosition.y - _startTouchPosition.y) * (touchPosition.y - _startTouchPosition.y));
-         if (lenght < radius) {
+         double length = Math.Sqrt((touchPosition.x - _startTouchPosition.x) * (touchPosition.x - _startTouchPosition.x) + (touchPosition.y - _startTouchPosition.y) * (touchPosition.y - _startTouchPosition.y));
+         if (length < radius) {
             stick.transform.position = new Vector2(touchPosition.x, touchPosition.y);
-            impulse = lenght / radius;
+            impulse = length / radius;
          } else {
             Vector2 start = (touchPosition - _startTouchPosition).normalized;
             Vector2 result = _startTouchPosition + start * radius;

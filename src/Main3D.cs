@@ -39,15 +39,15 @@ public class Main3D : MonoBehaviour {
 	}
 	private void CreatePlayerCar() {
 		int currentCar = MainMenu.currentCar; //какая лежит модель префаба в этот момент в памяти игры
-		int randomStratPos = Random.Range(0, startPos.Length); //выбираем случайную стартоваую позицию для игрока
-		GameObject carInstuniate = Instantiate(CarDataManager.Instance.carList[currentCar].gamePrefab, startPos[randomStratPos].transform.position, Quaternion.identity); //создаем машину на момент запуска игры в рандомной позиции
-		startPos[randomStratPos].GetComponent<StartPosition>().emptyPlace = false; //помечаем позицию что она занята игроком 
-		carsOnTrack.Add(carInstuniate); //добавляем ссылку на машину игрока в массив участвующих машин в заезде
-		FollowingCamera.GetComponent<RCC_Camera>().playerCar = carInstuniate.transform; //говорим камере за какой машиной следовать
+		int randomStartPos = Random.Range(0, startPos.Length); //выбираем случайную стартоваую позицию для игрока
+		GameObject carInstance = Instantiate(CarDataManager.Instance.carList[currentCar].gamePrefab, startPos[randomStartPos].transform.position, Quaternion.identity); //создаем машину на момент запуска игры в рандомной позиции
+		startPos[randomStartPos].GetComponent<StartPosition>().emptyPlace = false; //помечаем позицию что она занята игроком 
+		carsOnTrack.Add(carInstance); //добавляем ссылку на машину игрока в массив участвующих машин в заезде
+		FollowingCamera.GetComponent<RCC_Camera>().playerCar = carInstance.transform; //говорим камере за какой машиной следовать
 		playerCar = FollowingCamera.GetComponent<RCC_Camera>().playerCar.gameObject; //запоминаем ссылку на машину игрока
 		playerCar.GetComponent<RCC_CarControllerV3>().AIController = false; //выбираем управление пользователем
 		playerCar.GetComponent<CarCharacteristics>().InitiateCar();
-		playerCar.transform.LookAt(startPos[randomStratPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
+		playerCar.transform.LookAt(startPos[randomStartPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
 	}
 	/// <summary>
 	/// The car index comes from saved prefs, not from the argument. The engine starts after a short
@@ -55,16 +55,16 @@ public class Main3D : MonoBehaviour {
 	/// </summary>
 	public void CreatePlayerCar(int id) {
 		int currentCar = Prefs.GetIntPrefs (Prefs.currentCar); //какая лежит модель префаба в этот момент в памяти игры
-		int randomStratPos = Random.Range(0, startPos.Length); //выбираем случайную стартоваую позицию для игрока
-		GameObject carInstuniate = Instantiate(CarDataManager.Instance.carList[currentCar].gamePrefab, startPos[randomStratPos].transform.position, Quaternion.identity); //создаем машину на момент запуска игры в рандомной позиции
-		startPos[randomStratPos].GetComponent<StartPosition>().emptyPlace = false; //помечаем позицию что она занята игроком 
-		carsOnTrack.Add(carInstuniate); //добавляем ссылку на машину игрока в массив участвующих машин в заезде
-		FollowingCamera.GetComponent<RCC_Camera>().playerCar = carInstuniate.transform; //говорим камере за какой машиной следовать
+		int randomStartPos = Random.Range(0, startPos.Length); //выбираем случайную стартоваую позицию для игрока
+		GameObject carInstance = Instantiate(CarDataManager.Instance.carList[currentCar].gamePrefab, startPos[randomStartPos].transform.position, Quaternion.identity); //создаем машину на момент запуска игры в рандомной позиции
+		startPos[randomStartPos].GetComponent<StartPosition>().emptyPlace = false; //помечаем позицию что она занята игроком 
+		carsOnTrack.Add(carInstance); //добавляем ссылку на машину игрока в массив участвующих машин в заезде
+		FollowingCamera.GetComponent<RCC_Camera>().playerCar = carInstance.transform; //говорим камере за какой машиной следовать
 		playerCar = FollowingCamera.GetComponent<RCC_Camera>().playerCar.gameObject; //запоминаем ссылку на машину игрока
 		playerCar.GetComponent<RCC_CarControllerV3>().AIController = false; //выбираем управление пользователем
 		playerCar.GetComponent<CarCharacteristics>().InitiateCar();
 		StartCoroutine(StartEngine(playerCar.GetComponent<RCC_CarControllerV3>()));
-		playerCar.transform.LookAt(startPos[randomStratPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
+		playerCar.transform.LookAt(startPos[randomStartPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
 	}
 	private IEnumerator StartEngine(RCC_CarControllerV3 _car) {
 		// The float Random.Range includes both ends, so each engine starts 0.1–0.7 s later and the
@@ -81,19 +81,19 @@ public class Main3D : MonoBehaviour {
 				// The int Random.Range excludes the upper bound, giving 0..Count-1. The same
 				// prefab can be picked more than once.
 				int randomCar = Random.Range(0, enemieCars.Count); //ид случайной машины
-				GameObject carInstuniate = Instantiate(enemieCars[randomCar], item.transform.position, Quaternion.identity); //создание нужной машины
-				carInstuniate.GetComponent<CarCharacteristics>().isBot = true; //помечаем машину как ии бота
-				if (!carInstuniate.GetComponent<RCC_AICarController>()) {
-					carInstuniate.AddComponent<RCC_AICarController>(); //добовляем данж - преследование машины игрока
+				GameObject carInstance = Instantiate(enemieCars[randomCar], item.transform.position, Quaternion.identity); //создание нужной машины
+				carInstance.GetComponent<CarCharacteristics>().isBot = true; //помечаем машину как ии бота
+				if (!carInstance.GetComponent<RCC_AICarController>()) {
+					carInstance.AddComponent<RCC_AICarController>(); //добовляем данж - преследование машины игрока
 				}
-				carInstuniate.GetComponent<RCC_AICarController>().targetChase = playerCar.transform; //цель преследования - машина игрока
-				carInstuniate.GetComponent<RCC_AICarController>().carController.canControl = true; //может управлять
+				carInstance.GetComponent<RCC_AICarController>().targetChase = playerCar.transform; //цель преследования - машина игрока
+				carInstance.GetComponent<RCC_AICarController>().carController.canControl = true; //может управлять
 				item.GetComponent<StartPosition>().emptyPlace = false; //помечаем свободную позицию как занятую
-				carsOnTrack.Add(carInstuniate); //добовляем машину в массив машин участвующих во вьезде
-				carInstuniate.AddComponent<AI_myController>(); //скрипт ии - избегание препядствий
-				carInstuniate.GetComponent<CarCharacteristics>().InitiateCar();
-				carInstuniate.transform.LookAt(item.GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
-				StartCoroutine(StartEngine(carInstuniate.GetComponent<RCC_CarControllerV3>()));
+				carsOnTrack.Add(carInstance); //добовляем машину в массив машин участвующих во вьезде
+				carInstance.AddComponent<AI_myController>(); //скрипт ии - избегание препядствий
+				carInstance.GetComponent<CarCharacteristics>().InitiateCar();
+				carInstance.transform.LookAt(item.GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
+				StartCoroutine(StartEngine(carInstance.GetComponent<RCC_CarControllerV3>()));
 			}
 		}
 	}
@@ -102,19 +102,19 @@ public class Main3D : MonoBehaviour {
 	/// another car. The point is not marked as taken.
 	/// </summary>
 	public void CreateBotCar() {
-		int randomStratPos = Random.Range(0, startPos.Length); //случайная стартовая позиция для новой машины
+		int randomStartPos = Random.Range(0, startPos.Length); //случайная стартовая позиция для новой машины
 		int randomCar = Random.Range(0, enemieCars.Count); //случайный префаб для новой машины
-		GameObject carInstuniate = Instantiate(enemieCars[randomCar], startPos[randomStratPos].transform.position, Quaternion.identity); //создание машины
-		carInstuniate.GetComponent<CarCharacteristics>().isBot = true; //помечаем машину как ии бота
-		if (!carInstuniate.GetComponent<RCC_AICarController>())
-			carInstuniate.AddComponent<RCC_AICarController>(); //добовляем данж - преследование машины игрока
-		carInstuniate.GetComponent<RCC_AICarController>().targetChase = playerCar.transform; //цель преследования - машина игрока
-		carInstuniate.GetComponent<RCC_AICarController>().carController.canControl = true; //может управлять
-		carsOnTrack.Add(carInstuniate);
-		carInstuniate.AddComponent<AI_myController>(); //скрипт ии - избегание препядствий
-		carInstuniate.GetComponent<CarCharacteristics>().InitiateCar();
-		carInstuniate.transform.LookAt(startPos[randomStratPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
-		StartCoroutine(StartEngine(carInstuniate.GetComponent<RCC_CarControllerV3>()));
+		GameObject carInstance = Instantiate(enemieCars[randomCar], startPos[randomStartPos].transform.position, Quaternion.identity); //создание машины
+		carInstance.GetComponent<CarCharacteristics>().isBot = true; //помечаем машину как ии бота
+		if (!carInstance.GetComponent<RCC_AICarController>())
+			carInstance.AddComponent<RCC_AICarController>(); //добовляем данж - преследование машины игрока
+		carInstance.GetComponent<RCC_AICarController>().targetChase = playerCar.transform; //цель преследования - машина игрока
+		carInstance.GetComponent<RCC_AICarController>().carController.canControl = true; //может управлять
+		carsOnTrack.Add(carInstance);
+		carInstance.AddComponent<AI_myController>(); //скрипт ии - избегание препядствий
+		carInstance.GetComponent<CarCharacteristics>().InitiateCar();
+		carInstance.transform.LookAt(startPos[randomStartPos].GetComponent<StartPosition>().direction.transform.position); //машина оборачивается лицом в сторону легкого столкновения другой машины
+		StartCoroutine(StartEngine(carInstance.GetComponent<RCC_CarControllerV3>()));
 	}
 	public void ToMenu() {
 		// The pause menu sets timeScale to 0, and that value survives scene loads.

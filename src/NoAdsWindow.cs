@@ -13,7 +13,7 @@ public class NoAdsWindow : PopupBase
     public Text disc3Label;
     public Text cancelLabel;
     public GameObject image;
-    private float timeAnumation = 1f;
+    private float timeAnimation = 1f;
 
     void Start()
     {
@@ -87,9 +87,9 @@ public class NoAdsWindow : PopupBase
 
     IEnumerator AnimationColor()
     {
-        LeanTween.value(image, ChangeColor, 0, 1, timeAnumation).setEase(LeanTweenType.easeInOutSine);
-        LeanTween.value(image, ChangeColor, 1, 0, timeAnumation).setEase(LeanTweenType.easeInOutSine).setDelay(timeAnumation);
-        yield return new WaitForSeconds(timeAnumation * 2);
+        LeanTween.value(image, ChangeColor, 0, 1, timeAnimation).setEase(LeanTweenType.easeInOutSine);
+        LeanTween.value(image, ChangeColor, 1, 0, timeAnimation).setEase(LeanTweenType.easeInOutSine).setDelay(timeAnimation);
+        yield return new WaitForSeconds(timeAnimation * 2);
         StartCoroutine(AnimationColor());
     }
 

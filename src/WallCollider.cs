@@ -13,13 +13,13 @@ public class WallCollider : MonoBehaviour {
 		if (col.GetComponent<FindParent> () != null)
 			if (!col.GetComponent<FindParent> ()._parent.GetComponent<CarCharacteristics> ().isBot) {
 				RCC_Camera.Instance.playerCar = null;
-				StartCoroutine (DelayTORestartPlayerCar ());
+				StartCoroutine (DelayToRestartPlayerCar ());
 			} else {
 				col.GetComponent<FindParent> ()._parent.GetComponent<RCC_CarControllerV3> ().RestartCar ();
 			}
 	}
 
-	private IEnumerator DelayTORestartPlayerCar() {
+	private IEnumerator DelayToRestartPlayerCar() {
 		yield return new WaitForSeconds (delayRestartCar);
 		// Resets Main3D's player car, not the car that hit the trigger, then reattaches the
 		// camera.

@@ -17,8 +17,8 @@ public class Weapon : MonoBehaviour {
    }
 
    public void ShotGun(GameObject bulletStartPosition, GameObject _bulletPrefab, GameObject _car) {
-      if (obj()) {
-         Bar = obj();
+      if (FreeBullet()) {
+         Bar = FreeBullet();
          Bar.transform.position = bulletStartPosition.transform.position;
          Bar.transform.rotation = bulletStartPosition.transform.rotation;
       } else {
@@ -29,7 +29,7 @@ public class Weapon : MonoBehaviour {
       Bar.GetComponent<BulletMain>().car = _car;
       Bar.SetActive(true);
    }
-   GameObject obj() {
+   GameObject FreeBullet() {
       for (int i = 0;i < BarObject.Count;i++) {
          if (BarObject[i].GetComponent<bullet>()) {
             if (!BarObject[i].GetComponent<bullet>().isReady) {

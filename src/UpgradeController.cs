@@ -60,10 +60,10 @@ public class UpgradeController : MonoBehaviour {
     {
         // The cast to float comes before the division: level 4 gives 0.4, while integer division
         // would give 0. A missing key reads as 0, which shows an empty bar.
-        speedForeground.value = (float)Prefs.GetIntPrefs(Prefs.carSpeed + MainMenu.currentCar) / 10f;
-        armorForeground.value = (float)Prefs.GetIntPrefs(Prefs.carArmor + MainMenu.currentCar) / 10f;
-        handingForeground.value = (float)Prefs.GetIntPrefs(Prefs.carHanding + MainMenu.currentCar) / 10f;
-        damageForeground.value = (float)Prefs.GetIntPrefs(Prefs.carDamage + MainMenu.currentCar) / 10f;
+        speedForeground.value = (float)Prefs.GetIntPrefs(Prefs.carSpeed + MainMenu.currentCar) / Characteristics.maxCharacteristics;
+        armorForeground.value = (float)Prefs.GetIntPrefs(Prefs.carArmor + MainMenu.currentCar) / Characteristics.maxCharacteristics;
+        handingForeground.value = (float)Prefs.GetIntPrefs(Prefs.carHanding + MainMenu.currentCar) / Characteristics.maxCharacteristics;
+        damageForeground.value = (float)Prefs.GetIntPrefs(Prefs.carDamage + MainMenu.currentCar) / Characteristics.maxCharacteristics;
 
         // Each label shows the price the next upgrade of that stat will cost.
         speedLabel.text = Characteristics.GetPriceSpeed(MainMenu.currentCar).ToString();

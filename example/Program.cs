@@ -111,8 +111,9 @@ namespace Example
         static bool Touchable(string path, out GameObject go)
         {
             if (!Found(path, out go)) return false;
-            if (!Reachable(go)) Console.WriteLine(path + " can't be touched now");
-            return Reachable(go);
+            bool reachable = Reachable(go);
+            if (!reachable) Console.WriteLine(path + " can't be touched now");
+            return reachable;
         }
 
         // ---- paths: names from a root; the second of two siblings with one name is Name#1 ----
